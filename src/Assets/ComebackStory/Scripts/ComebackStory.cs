@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+public class ComebackStoryItem : MonoBehaviour {
+	public int stage;
+	public Text descriptionLabel;
+	public bool tapDisableFlg;
+	TextManageData[] textManage;
+	int manageCount;
+	// Use this for initialization
+	void Start () {
+		tapDisableFlg = false;
+	}
+	
+	// Update is called once per frame
+	void Update () { 
+
+	}
+	public void OnClick () {
+		if (tapDisableFlg) {
+			return;
+		}
+		if (stage == -1) {
+			return;
+		}
+		tapDisableFlg = true;
+		manageCount = 0;
+		textManage = TextManageData.GetByStage (stage);
+		StartCoroutine (PlayStory());
+	}
+	IEnumerator PlayStory (){
+		yield return null;
+	}
+	private void OnComplete (bool stageLastFlg){
+		tapDisableFlg = false;
+ 		Main.instance.frontFadeMain.SetActive (false);
+		if (stageLastFlg == true) {
+			BGMManager.instance.playBGM(TextManageData.MasterByID(UserData.instance.data.textManageProgress).bgm);
+			ComebackStoryController.instance.CBWinBG.SetActive(false);
+		} else {
+			StartCoroutine(CompleteCo ());
+		}
+	}
+	IEnumerator CompleteCo (){
+		Debug.Log ("manageCount:" + manageCount + "  len" + textManage.Length);
+		if (manageCount < textManage.Length - 1) {
+			while (true) {
+				if(GameObject.Find("story") == null){
+					break;
+				}
+				yield return null;
+			}
+			manageCount++;
+			yield return new WaitForSeconds (0.2f);
+			StartCoroutine (PlayStory ());
+		} else {
+			BGMManager.instance.playBGM(TextManageData.MasterByID(UserData.instance.data.textManageProgress).bgm);
+			ComebackStoryController.instance.CBWinBG.SetActive(false);
+		}
+		yield return null;
+	}
+}
