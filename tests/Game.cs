@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as a new process would: the statics of the game and the stand-ins back to their first values,
+// a fresh data path (or the given one), then the host boots the Init scene.
+static class Game
+{
+    public static string Start(string dataPath = null, bool boot = true)
+    {
+        foreach (var assembly in new[] { typeof(Main).Assembly, typeof(Engine).Assembly })
+            foreach (var type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            {
+                foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+                if (type.TypeInitializer != null) Rerun(type.TypeInitializer);
+            }
+        dataPath ??= Directory.CreateTempSubdirectory("nora").FullName;
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+        Environment.SetEnvironmentVariable("PARSE_STORE", Path.Combine(dataPath, "parse-store.json"));
+        Environment.SetEnvironmentVariable("WWW_ROOT", null);
+        if (boot) Host.Boot();
+        return dataPath;
+    }
+
+    // A static constructor runs once per process; its code is called again through its function pointer.
+    static void Rerun(ConstructorInfo initializer)
+    {
+        var method = new DynamicMethod("rerun", null, Type.EmptyTypes, typeof(Game).Module, true);
+        var il = method.GetILGenerator();
+        il.Emit(OpCodes.Ldc_I8, (long)initializer.MethodHandle.GetFunctionPointer());
+        il.Emit(OpCodes.Conv_I);
+        il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
+    }
+
+    // Host commands, each followed by a frame.
+    public static void Do(params string[] commands)
+    {
+        foreach (var command in commands) Host.Do(command);
+    }
+
+    public static UserData.StoredData Data { get { return UserData.instance.data; } }
+
+    public static GameObject Find(string path) { return GameObject.Find(path); }
+}
