@@ -85,6 +85,10 @@ public class Main : MonoBehaviour
         StageData.LoadMasters();
         TextManageData.LoadMasters();
         TextData.LoadMasters();
+        StoryCharData.LoadMasters();
+        FriendCharData.LoadMasters();
+        RareCharData.LoadMasters();
+        SideStoryData.LoadMasters();
 
     }
     // Use this for initialization
