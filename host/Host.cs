@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 
@@ -51,11 +52,24 @@ public static class Host
     // A touch on a control: SendMessage on the active object at PATH, ARG an int when it parses, else a string.
     static void Send(string[] words)
     {
-        var target = words.Length > 2 ? GameObject.Find(words[1]) : null;
+        var target = words.Length > 2 ? Find(words[1]) : null;
         if (target == null) { Console.WriteLine("(nothing active at " + (words.Length > 1 ? words[1] : "") + ")"); return; }
         object arg = null;
         if (words.Length > 3) arg = int.TryParse(words[3], out var n) ? n : (object)string.Join(" ", words.Skip(3));
         target.SendMessage(words[2], arg);
+    }
+
+    // GameObject.Find, or with NAME[N] in the path: the N-th (from 0) active child of that name, for rows of a list.
+    public static GameObject Find(string path)
+    {
+        var m = Regex.Match(path, @"^(.*)/([^/]+)\[(\d+)\](/.*)?$");
+        if (!m.Success) return GameObject.Find(path);
+        var parent = Find(m.Groups[1].Value);
+        var row = parent == null ? null : parent.transform.Cast<Transform>()
+            .Where(t => t.gameObject.activeSelf && t.name == m.Groups[2].Value).ElementAtOrDefault(int.Parse(m.Groups[3].Value));
+        if (row == null || m.Groups[4].Value == "") return row?.gameObject;
+        var below = row.Find(m.Groups[4].Value.Substring(1));
+        return below != null && below.gameObject.activeInHierarchy ? below.gameObject : null;
     }
 
     public static void Main()

@@ -26,6 +26,8 @@ static class Game
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
         Environment.SetEnvironmentVariable("PARSE_STORE", Path.Combine(dataPath, "parse-store.json"));
         Environment.SetEnvironmentVariable("WWW_ROOT", null);
+        Output = new StringWriter();
+        Console.SetOut(Output);
         if (boot) Host.Boot();
         return dataPath;
     }
@@ -46,6 +48,18 @@ static class Game
     public static void Do(params string[] commands)
     {
         foreach (var command in commands) Host.Do(command);
+    }
+
+    // What the game and the stand-ins printed since the start.
+    public static StringWriter Output;
+
+    // A save made for a test: a reset one changed by the action, saved where the next boot reads it.
+    public static void Save(string dataPath, Action<UserData.StoredData> change)
+    {
+        Start(dataPath, boot: false);
+        UserData.ResetData();
+        change(UserData.instance.data);
+        UserData.Save();
     }
 
     public static UserData.StoredData Data { get { return UserData.instance.data; } }
