@@ -62,6 +62,17 @@ static class Game
         UserData.Save();
     }
 
+    // A returning player past the tutorial, at stage 1's story, with a save changed for the test; Main is running.
+    public static void Returning(Action<UserData.StoredData> change = null)
+    {
+        var path = Start(boot: false);
+        Save(path, d => { d.tutoProgress = 999; d.storyComplete = true; change?.Invoke(d); });
+        Start(path);
+        Do("wait 4");
+    }
+
+    public static int Count(string printed) { return Output.ToString().Split(printed).Length - 1; }
+
     public static UserData.StoredData Data { get { return UserData.instance.data; } }
 
     public static GameObject Find(string path) { return GameObject.Find(path); }
