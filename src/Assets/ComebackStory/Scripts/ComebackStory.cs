@@ -29,7 +29,20 @@ public class ComebackStoryItem : MonoBehaviour {
 		StartCoroutine (PlayStory());
 	}
 	IEnumerator PlayStory (){
-		yield return null;
+		//同じページ（scene・point）のデータはまとめて「story」で再生する
+		TextManageData manage = textManage [manageCount];
+		while (manageCount < textManage.Length - 1 && textManage [manageCount + 1].scene == manage.scene && textManage [manageCount + 1].point == manage.point) {
+			manageCount++;
+		}
+		ComebackStoryController.instance.CBWinBG.SetActive (true);
+		Main.instance.frontFadeMain.SetActive (true);
+		Main.instance.frontFadeMain.GetComponent<FadeUIImage> ().Fade (1f, 0f, 0.5f);
+		GameObject story = UGUITools.LoadAndAddChild (Main.instance.uiroot, "StoryBookPlayer");
+		story.name = "story";
+		story.GetComponent<StoryBookPlayer> ().SceneBuild (manage.stage, manage.scene, manage.point);
+		yield return new WaitForSeconds (3f);
+		Destroy (story);
+		OnComplete (manageCount == textManage.Length - 1);
 	}
 	private void OnComplete (bool stageLastFlg){
 		tapDisableFlg = false;

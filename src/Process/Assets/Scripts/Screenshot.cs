@@ -41,8 +41,17 @@ public class Screenshot : MonoBehaviour {
     }
   
     IEnumerator WaitForHideTest(){
+        //シャッター音
+        SoundEffect.Play("se_Camera");
 
-        yield return null;
+        yield return new WaitForSeconds(0.3f);
+
+        //スクリーンショットを撮影（確認画面は出さない）
+        Application.CaptureScreenshot("screenshot.png");
+
+        yield return new WaitForSeconds(0.1f);
+
+        Capturing = false;
     }
 
     public bool afterReviewDialog = false;
