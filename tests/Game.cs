@@ -13,7 +13,7 @@ using Xunit;
 // a fresh data path (or the given one), then the host boots the Init scene.
 static class Game
 {
-    public static string Start(string dataPath = null, bool boot = true)
+    public static string Start(string dataPath = null, bool boot = true, string wwwRoot = null)
     {
         foreach (var assembly in new[] { typeof(Main).Assembly, typeof(Engine).Assembly })
             foreach (var type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
@@ -25,7 +25,7 @@ static class Game
         dataPath ??= Directory.CreateTempSubdirectory("nora").FullName;
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
         Environment.SetEnvironmentVariable("PARSE_STORE", Path.Combine(dataPath, "parse-store.json"));
-        Environment.SetEnvironmentVariable("WWW_ROOT", null);
+        Environment.SetEnvironmentVariable("WWW_ROOT", wwwRoot);
         Output = new StringWriter();
         Console.SetOut(Output);
         if (boot) Host.Boot();
@@ -63,12 +63,30 @@ static class Game
     }
 
     // A returning player past the tutorial, at stage 1's story, with a save changed for the test; Main is running.
-    public static void Returning(Action<UserData.StoredData> change = null)
+    public static void Returning(Action<UserData.StoredData> change = null, string wwwRoot = null)
     {
         var path = Start(boot: false);
         Save(path, d => { d.tutoProgress = 999; d.storyComplete = true; change?.Invoke(d); });
-        Start(path);
+        Start(path, wwwRoot: wwwRoot);
         Do("wait 4");
+    }
+
+    // A copy of the content server whose AdsSetting has these ratios (a negative one leaves the network out):
+    // video Tapjoy, AdStir, SmaAd; banner Nend, ADG, Eball.
+    public static string Server(int tapjoy, int adstir, int smaad, int nend = 1, int adg = 0, int eball = 0)
+    {
+        var root = Directory.CreateTempSubdirectory("server").FullName;
+        var source = Path.Combine(AppContext.BaseDirectory, "server");
+        foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(root, Path.GetRelativePath(source, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+        int[] ratios = { tapjoy, adstir, smaad, nend, adg, eball };
+        File.WriteAllText(Path.Combine(root, "app.gamestudio.example/res/nora/AdsSetting.txt"),
+            "[" + string.Join(",", ratios.Select((r, i) => r < 0 ? null : "{\"id\":" + i + ",\"adsName\":\"\",\"ratio\":" + r + ",\"type\":" + (i < 3 ? 0 : 1) + "}").Where(e => e != null)) + "]");
+        return root;
     }
 
     public static int Count(string printed) { return Output.ToString().Split(printed).Length - 1; }
