@@ -13,7 +13,7 @@ using Xunit;
 // a fresh data path (or the given one), then the host boots the Init scene.
 static class Game
 {
-    public static string Start(string dataPath = null, bool boot = true, string wwwRoot = null)
+    public static string Start(string dataPath = null, bool boot = true, string wwwRoot = null, string parseStore = null)
     {
         foreach (var assembly in new[] { typeof(Main).Assembly, typeof(Engine).Assembly })
             foreach (var type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
@@ -24,7 +24,7 @@ static class Game
             }
         dataPath ??= Directory.CreateTempSubdirectory("nora").FullName;
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-        Environment.SetEnvironmentVariable("PARSE_STORE", Path.Combine(dataPath, "parse-store.json"));
+        Environment.SetEnvironmentVariable("PARSE_STORE", parseStore ?? Path.Combine(dataPath, "parse-store.json"));
         Environment.SetEnvironmentVariable("WWW_ROOT", wwwRoot);
         Output = new StringWriter();
         Console.SetOut(Output);
@@ -87,6 +87,17 @@ static class Game
         File.WriteAllText(Path.Combine(root, "app.gamestudio.example/res/nora/AdsSetting.txt"),
             "[" + string.Join(",", ratios.Select((r, i) => r < 0 ? null : "{\"id\":" + i + ",\"adsName\":\"\",\"ratio\":" + r + ",\"type\":" + (i < 3 ? 0 : 1) + "}").Where(e => e != null)) + "]");
         return root;
+    }
+
+    // Frames until the condition holds (work the game does on other threads, as Parse's tasks), at most 10 s.
+    public static bool Until(Func<bool> condition)
+    {
+        for (int i = 0; i < 500 && !condition(); i++)
+        {
+            System.Threading.Thread.Sleep(20);
+            StandIn.Engine.Frame();
+        }
+        return condition();
     }
 
     public static int Count(string printed) { return Output.ToString().Split(printed).Length - 1; }

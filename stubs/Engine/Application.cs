@@ -110,10 +110,10 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        // Stable per data path.
+        // The device's id: this machine and user, so it stays the same for a data path and for a new install.
         public static string deviceUniqueIdentifier
         {
-            get { return StringHash(Application.persistentDataPath); }
+            get { return StringHash(Environment.MachineName + "/" + Environment.UserName); }
         }
 
         static string StringHash(string s)
