@@ -10,7 +10,12 @@ public class AppStringHelper : ScriptableObject
 	{
 		if( _init ) return;
 		_init = true;
-		load();
+		//load()を最後まで実行する（WWWは読み込み完了を待つ）
+		IEnumerator routine = load();
+		while( routine.MoveNext() ){
+			WWW w = routine.Current as WWW;
+			while( w != null && !w.isDone ){}
+		}
 	}
 	public static IEnumerator load()
 	{

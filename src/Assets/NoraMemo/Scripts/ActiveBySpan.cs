@@ -13,6 +13,21 @@ public class ActiveBySpan : MonoBehaviour {
 	}
 
 	IEnumerator Update01sec () {
-		return null;
+		float startAt = Time.time;
+		while (true) {
+			//いずれかの期間（x:開始 y:終了）の間だけ表示する
+			float now = Time.time - startAt;
+			bool inSpan = false;
+			foreach (Vector2 span in list) {
+				if (span.x <= now && now <= span.y) {
+					inSpan = true;
+				}
+			}
+			if (inSpan != last) {
+				last = inSpan;
+				target.SetActive (inSpan);
+			}
+			yield return new WaitForSeconds (0.1f);
+		}
 	}
 }
