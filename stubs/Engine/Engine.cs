@@ -373,7 +373,7 @@ namespace StandIn
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || (t.IsValueType && !t.IsGenericType) || (t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t));
+                || (t.IsValueType && !t.IsGenericType) || (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t));
         }
 
         // As Unity's serialization: strings start as "", arrays and lists as empty ones.
