@@ -130,13 +130,14 @@ namespace StandIn
             frameCount++;
             Time.deltaTime = Time.timeScale / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
             Time.time += Time.deltaTime;
-            foreach (var mb in Behaviours())
+            var behaviours = Behaviours();
+            foreach (var mb in behaviours)
                 if (!mb.started && mb.awoken && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
                 {
                     mb.started = true;
                     if (Call(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
                 }
-            foreach (var mb in Behaviours())
+            foreach (var mb in behaviours)
                 if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "Update");
             foreach (var co in coroutines.ToList())
             {

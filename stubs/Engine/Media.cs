@@ -232,7 +232,6 @@ namespace UnityEngine
         public T Call<T>(string method, params object[] args) { return Answer<T>("call", method, args); }
         public void Call(string method, params object[] args) { Answer<object>("call", method, args); }
         public void CallStatic(string method, params object[] args) { Answer<object>("call static", method, args); }
-        public T CallStatic<T>(string method, params object[] args) { return Answer<T>("call static", method, args); }
 
         public override string ToString() { return className; }
     }

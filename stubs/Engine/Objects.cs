@@ -159,7 +159,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -200,9 +199,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Quaternion localRotation
         {

@@ -43,7 +43,6 @@ namespace UnityEngine
         public Vector3 eulerAngles;
         public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
         public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
-        public static Quaternion identity { get { return new Quaternion(); } }
     }
 
     public struct Color
@@ -73,7 +72,6 @@ namespace UnityEngine
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
-        public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
     }
 
     public static class Random
