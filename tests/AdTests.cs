@@ -5,7 +5,6 @@ using Xunit;
 // Jobs 13 and 14: the video reward, banners and interstitials, the studio's own ad.
 public class AdTests
 {
-    const string Nora = "send uiroot/MainWin/Nora OnClickNikukyu";
 
     [Theory]
     [InlineData(1, 0, 0, "[Tapjoy] request placement_video_android")]
@@ -14,7 +13,7 @@ public class AdTests
     public void AtZeroLifeTheChosenNetworksVideoRewardsCountsAndLoadsTheNext(int tapjoy, int adstir, int smaad, string next)
     {
         Game.Returning(d => { d.tapLife = 0; d.videoViewCounts = 2; }, Game.Server(tapjoy, adstir, smaad));
-        Game.Do(Nora, "wait 1");
+        Game.Do(Game.Nora, "wait 1");
         Assert.Equal("今日はあと3回まで", Game.Find("uiroot/ShowCMDialog(Clone)").GetComponent<ShowCMDialogController>().videoViewLimits.text);
         int before = Game.Count(next);
         Game.Do("send uiroot/ShowCMDialog(Clone) OnClickYes", "wait 6");
@@ -24,7 +23,7 @@ public class AdTests
         if (smaad == 1)
         {
             Game.Data.tapLife = 0;
-            Game.Do(Nora, "wait 1", "send uiroot/ShowCMDialog(Clone) OnClickYes", "wait 6");
+            Game.Do(Game.Nora, "wait 1", "send uiroot/ShowCMDialog(Clone) OnClickYes", "wait 6");
         }
         Assert.Equal(before + 1 + smaad, Game.Count(next));
     }
@@ -33,10 +32,10 @@ public class AdTests
     public void AfterTheDailyLimitThePleaseTapNoraDialogShowsOnceADay()
     {
         Game.Returning(d => { d.tapLife = 0; d.videoViewCounts = 5; });
-        Game.Do(Nora, "wait 1");
+        Game.Do(Game.Nora, "wait 1");
         Assert.False(Game.Find("uiroot/ShowCMDialog(Clone)"));
         Assert.True(Game.Find("uiroot/PleaseTapNoraDialog(Clone)"));
-        Game.Do("send uiroot/PleaseTapNoraDialog(Clone) OnCloseButton", "wait 1", Nora, "wait 1");
+        Game.Do("send uiroot/PleaseTapNoraDialog(Clone) OnCloseButton", "wait 1", Game.Nora, "wait 1");
         Assert.False(Game.Find("uiroot/PleaseTapNoraDialog(Clone)"));
     }
 
@@ -103,14 +102,14 @@ public class AdTests
     public void WithoutTheContentServerTheGameRunsOnItsFallbacks()
     {
         Game.Returning(null, Directory.CreateTempSubdirectory("empty").FullName);
-        Game.Do(Nora);
+        Game.Do(Game.Nora);
         Assert.Equal(1, Game.Data.currentExp);
         int loads = Game.Count("[Tapjoy] request placement_video_android");
         Game.Do("pause", "resume");
         Assert.Equal(loads + 1, Game.Count("[Tapjoy] request placement_video_android"));
         Game.Do("wait 60");
         Assert.False(Game.Find("uiroot/ZenroTroStartAd(Clone)").GetComponent<ZenroTroStartAd>().AdImege.enabled);
-        Game.Do(Nora);
+        Game.Do(Game.Nora);
         Assert.Equal(2, Game.Data.currentExp);
     }
 

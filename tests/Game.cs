@@ -105,4 +105,10 @@ static class Game
     public static UserData.StoredData Data { get { return UserData.instance.data; } }
 
     public static GameObject Find(string path) { return GameObject.Find(path); }
+
+    // The text of the Text at a host path (NAME[N] picks a row).
+    public static string Text(string path) { return Host.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+    // A touch on Nora.
+    public const string Nora = "send uiroot/MainWin/Nora OnClickNikukyu";
 }

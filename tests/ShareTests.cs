@@ -10,16 +10,14 @@ public class ShareTests
     const string Window = "uiroot/ComebackWindow(Clone)";
     const string Rows = Window + "/Scroll/Scrollview/content/";
 
-    static string Text(string path) { return Host.Find(path).GetComponent<Text>().text; }
-
     [Fact]
     public void ComebackListsClearedStagesAndReplaysOneThenFreesTheRow()
     {
         Game.Returning();
         Game.Do("send uiroot/BottomButtonController OnClickBtn1 1", "wait 1");
-        Assert.Equal(StageData.MasterByID(3).description, Text(Rows + "ComebackRow(Clone)[2]"));
-        Assert.Equal("???????", Text(Rows + "ComebackRow(Clone)[3]"));
-        Assert.Equal("27%", Text(Window + "/CompNumText"));
+        Assert.Equal(StageData.MasterByID(3).description, Game.Text(Rows + "ComebackRow(Clone)[2]"));
+        Assert.Equal("???????", Game.Text(Rows + "ComebackRow(Clone)[3]"));
+        Assert.Equal("27%", Game.Text(Window + "/CompNumText"));
         Game.Do("send " + Window + " OnClickChangeMode");
         Assert.Equal(TextData.MasterByID(2204).text, DialogManager.Instance.Top);
         Assert.Equal(0, ComebackStoryController.instance.mode);
@@ -27,7 +25,7 @@ public class ShareTests
         Game.Do("dialog ok", "send " + Rows + "ComebackRow(Clone)[1] OnClick", "wait 1");
         var row = Host.Find(Rows + "ComebackRow(Clone)[1]").GetComponent<ComebackStoryItem>();
         Assert.True(row.tapDisableFlg);
-        Assert.Equal(TextManageData.GetByStage(2)[0].text.Replace(":", "\r\n"), Text("uiroot/story/elementRoot/BookTextElement"));
+        Assert.Equal(TextManageData.GetByStage(2)[0].text.Replace(":", "\r\n"), Game.Text("uiroot/story/elementRoot/BookTextElement"));
         Game.Do("wait 3");
         Assert.False(row.tapDisableFlg);
         Assert.True(Game.Find("uiroot/story"));
@@ -42,11 +40,11 @@ public class ShareTests
     {
         Game.Returning(d => { d.clearCount = 1; d.sideStoryOpen = new[] { 0, 1, 0, 1, 0, 0, 0, 0, 0, 0, 0 }; });
         Game.Do("send uiroot/BottomButtonController OnClickBtn1 1", "wait 1", "send " + Window + " OnClickChangeMode");
-        Assert.Equal("18%", Text(Window + "/CompNumText"));
-        Assert.Equal("???????", Text(Rows + "SideStoryRow(Clone)[0]"));
-        Assert.Equal(SideStoryData.MasterByID(4).title, Text(Rows + "SideStoryRow(Clone)[3]"));
+        Assert.Equal("18%", Game.Text(Window + "/CompNumText"));
+        Assert.Equal("???????", Game.Text(Rows + "SideStoryRow(Clone)[0]"));
+        Assert.Equal(SideStoryData.MasterByID(4).title, Game.Text(Rows + "SideStoryRow(Clone)[3]"));
         Game.Do("send " + Rows + "SideStoryRow(Clone)[3] OnClick", "wait 2");
-        Assert.Equal(SideStoryData.MasterByID(4).text, Text("uiroot/SideStoryWin(Clone)/scrollArea"));
+        Assert.Equal(SideStoryData.MasterByID(4).text, Game.Text("uiroot/SideStoryWin(Clone)/scrollArea"));
         Assert.Equal(SideStoryData.MasterByID(4).bgm, BGMManager.instance.audioSource.clip.name);
         Game.Do("wait 25");
         Assert.False(Game.Find("uiroot/SideStoryWin(Clone)"));

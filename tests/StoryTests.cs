@@ -4,12 +4,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 6 and 20: boot, Main start, the opening, tapping Nora, the background, life over time, sound.
+// Jobs 1 to 6 and 20: boot, Main start, the opening, tapping Game.Nora, the background, life over time, sound.
 public class StoryTests
 {
-    const string Nora = "send uiroot/MainWin/Nora OnClickNikukyu";
-
-    static string Text(string path) { return Game.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 
     static string Number(string path)
     {
@@ -26,7 +23,7 @@ public class StoryTests
         Assert.Null(Game.Find("SplashCanvas"));
         Assert.Equal("0/4", Number("uiroot/Status/Exp"));
         Assert.Equal("30/30", Number("uiroot/Status/TapLife"));
-        Assert.Equal(TextManageData.MasterByID(1).text.Replace(":", "\r\n"), Text("uiroot/OpeningPage/Elements/BookTextElement"));
+        Assert.Equal(TextManageData.MasterByID(1).text.Replace(":", "\r\n"), Game.Text("uiroot/OpeningPage/Elements/BookTextElement"));
         Assert.Contains("[Audio] play bgm3", Game.Output.ToString());
         Assert.True(Game.Data.stageInitFlg);
     }
@@ -35,7 +32,7 @@ public class StoryTests
     public void ASecondStartContinuesAndABrokenSaveIsReset()
     {
         var path = Game.Start();
-        Game.Do("wait 5", "send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Nora, "wait 2", Nora, "wait 2", "quit");
+        Game.Do("wait 5", "send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Game.Nora, "wait 2", Game.Nora, "wait 2", "quit");
         int progress = Game.Data.textManageProgress;
 
         Game.Start(path);
@@ -78,7 +75,7 @@ public class StoryTests
     {
         Game.Start();
         Game.Do("wait 5", "send uiroot/OpeningPage OnClick", "wait 2");
-        Assert.Equal(TextManageData.MasterByID(3).text.Replace(":", "\r\n"), Text("uiroot/OpeningPage/Elements/BookTextElement"));
+        Assert.Equal(TextManageData.MasterByID(3).text.Replace(":", "\r\n"), Game.Text("uiroot/OpeningPage/Elements/BookTextElement"));
         Game.Do("send uiroot/OpeningPage OnClick", "wait 2");
         Assert.True(Game.Data.storyComplete);
         Assert.Equal(6, Game.Data.tutoProgress);
@@ -96,29 +93,29 @@ public class StoryTests
         Game.Do("send uiroot/ReviewDialogForEnding(Clone) OnClickAfter", "wait 2");
         Assert.Equal("Main", Application.loadedLevelName);
         Assert.True(Game.Find("uiroot/OpeningPage/TapArea"));
-        Assert.Equal(TextManageData.MasterByID(1).text.Replace(":", "\r\n"), Text("uiroot/OpeningPage/Elements/BookTextElement"));
+        Assert.Equal(TextManageData.MasterByID(1).text.Replace(":", "\r\n"), Game.Text("uiroot/OpeningPage/Elements/BookTextElement"));
     }
 
     [Fact]
     public void TappingNoraTurnsPagesClearsTheStageAndAtZeroLifeOffersTheVideo()
     {
         Game.Start();
-        Game.Do("wait 5", "send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Nora, "wait 2");
+        Game.Do("wait 5", "send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Game.Nora, "wait 2");
         Assert.Equal(1, Game.Data.currentExp);
         Assert.Equal(29, Game.Data.tapLife);
         Assert.Equal(41, Game.Data.tutoProgress);
-        Assert.Equal(TextManageData.MasterByID(5).text.Replace(":", "\r\n"), Text("uiroot/MainWin/Elements/BookTextElement"));
-        Game.Do(Nora, "wait 2", Nora, "wait 2", Nora, "wait 5");
+        Assert.Equal(TextManageData.MasterByID(5).text.Replace(":", "\r\n"), Game.Text("uiroot/MainWin/Elements/BookTextElement"));
+        Game.Do(Game.Nora, "wait 2", Game.Nora, "wait 2", Game.Nora, "wait 5");
         Assert.Equal(2, Game.Data.stage);
         Assert.Equal(40, Game.Data.maxLife);
         Assert.Equal(42, Game.Data.tutoProgress);
         Assert.Equal(1, Game.Data.stageComp[0]);
         Assert.True(Game.Find("uiroot/OpeningPage/TapArea"));
 
-        Game.Do("send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Nora);
+        Game.Do("send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Game.Nora);
         Assert.True(Game.Find("uiroot/MoreTapGuide(Clone)"));
         Game.Data.tapLife = 0;
-        Game.Do(Nora);
+        Game.Do(Game.Nora);
         Assert.Equal(1, Game.Data.currentExp);
         Assert.True(Game.Find("uiroot/ShowCMDialog(Clone)"));
     }
@@ -142,7 +139,7 @@ public class StoryTests
         Game.Data.tutoProgress = 41;
         for (int i = 0; i < 6; i++) Game.Do("send Controller OnClickTapArea");
         Assert.True(Game.Find("uiroot/PursuitImage(Clone)"));
-        Game.Do("wait 3", "send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Nora, "wait 1");
+        Game.Do("wait 3", "send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Game.Nora, "wait 1");
         Assert.False(Game.Find("uiroot/PursuitImage(Clone)"));
     }
 
