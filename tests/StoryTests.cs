@@ -99,7 +99,7 @@ public class StoryTests
     [Fact]
     public void TappingNoraTurnsPagesClearsTheStageAndAtZeroLifeOffersTheVideo()
     {
-        Game.Start();
+        Game.Start(wwwRoot: Game.Server(1, 0, 0));
         Game.Do("wait 5", "send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Game.Nora, "wait 2");
         Assert.Equal(1, Game.Data.currentExp);
         Assert.Equal(29, Game.Data.tapLife);
@@ -111,6 +111,8 @@ public class StoryTests
         Assert.Equal(42, Game.Data.tutoProgress);
         Assert.Equal(1, Game.Data.stageComp[0]);
         Assert.True(Game.Find("uiroot/OpeningPage/TapArea"));
+        Game.Do("send AdsController HideBanner", "send AdsController ShowBanner");
+        Assert.Equal((1, 2), (Game.Count("[Nend] banner hidden"), Game.Count("[Nend] banner shown")));
 
         Game.Do("send uiroot/OpeningPage OnClick", "wait 2", "send uiroot/OpeningPage OnClick", "wait 2", Game.Nora);
         Assert.True(Game.Find("uiroot/MoreTapGuide(Clone)"));

@@ -6,6 +6,12 @@ namespace NendUnityPlugin.AD
 {
     public class NendAdIcon : MonoBehaviour
     {
+        // The device's ad view outlives scene loads.
+        void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+
         public void Show()
         {
             Debug.Log("[Nend] icon shown " + gameObject.name);
@@ -19,6 +25,12 @@ namespace NendUnityPlugin.AD
 
     public class NendAdBanner : MonoBehaviour
     {
+        // The device's ad view outlives scene loads.
+        void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+
         public void Show()
         {
             Debug.Log("[Nend] banner shown " + gameObject.name);
