@@ -18,6 +18,8 @@ public static class Host
             Engine.RegisterScene(name, () => Prefab.LoadScene(File.ReadAllText(file)));
         }
         Engine.LoadScene("Init");
+        // As Unity on first entering play: OnApplicationPause(false) just after Awake, for the first scene only.
+        Engine.Broadcast("OnApplicationPause", false);
         Engine.Frame();
     }
 

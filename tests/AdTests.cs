@@ -79,7 +79,7 @@ public class AdTests
         AdsController.instance.HideBanner();
         Assert.Equal(1, Game.Count(banner.Replace("shown", "hidden")));
         Game.Do("pause", "resume", "pause", "resume");
-        Assert.Equal(1, Game.Count("showInterstitialV2"));
+        Assert.Equal(2, Game.Count("showInterstitialV2"));
     }
 
     [Fact]
