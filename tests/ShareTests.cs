@@ -74,6 +74,7 @@ public class ShareTests
         Game.Do("send uiroot/BottomButtonController OnClickShare", "wait 3", "send uiroot/ScreenshotView(Clone) socialSend", "wait 1", "send uiroot/ScreenshotView(Clone) closeWindow", "wait 1");
         Assert.Equal(1, Game.Data.itemNum);
         Assert.Equal(0, DialogManager.Instance.OpenCount);
+        Assert.Equal(0, Main.instance.MainWin.transform.localEulerAngles.y);
     }
 
     [Fact]

@@ -85,6 +85,7 @@ public class Screenshot : MonoBehaviour {
         SoundEffect.Play("se_Camera");
                
         //回転を合わせる
+        Quaternion rotation = Main.instance.MainWin.transform.rotation;
         Main.instance.MainWin.transform.rotation = Quaternion.Euler(new Vector3(0,0f,0));
 
         //CM挿入を防ぐため待ち時間を作成
@@ -97,7 +98,7 @@ public class Screenshot : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
                 
         // rotation戻す
-        Main.instance.MainWin.transform.rotation = Quaternion.Euler(new Vector3(0,270f,0));
+        Main.instance.MainWin.transform.rotation = rotation;
         
         //SS完了まで待つ
         yield return new WaitForSeconds(0.1f);
