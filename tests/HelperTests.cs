@@ -54,7 +54,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void SceneLoadersWaitForTheirTimeOrTouchAndUnknownScenesAreErrors()
+    public void SceneLoadersWaitForTheirTimeOrTouchThenLoadTheirScene()
     {
         Game.Returning();
         var loader = Add<LoadScene>("Loader");
@@ -74,13 +74,14 @@ public class HelperTests
         Game.Do("wait 1.2");
         Assert.NotSame(main, Main.instance);
 
+        main = Main.instance;
         var title = Add<TitleController>("Title");
         title.TitleImage = Add<Image>("TitleImage");
         Game.Do("wait 1");
         Assert.Equal("IF_title1", title.TitleImage.sprite.name);
         Game.Do("wait 5.1");
-        Assert.Equal(1, Game.Data.scene);
-        Assert.Contains("[Error] Scene 'Story' couldn't be loaded", Game.Output.ToString());
+        Assert.NotSame(main, Main.instance);
+        main = Main.instance;
         Add<ArrivalController>("Arrival").arrivalText = new GameObject("ArrivalText");
         Game.Do("wait 6.1");
         Assert.NotSame(main, Main.instance);
@@ -101,7 +102,7 @@ public class HelperTests
         pursuit.targetObj = new GameObject("Blink");
         Game.Do("wait 0.1");
         Assert.False(timer.target.activeSelf);
-        Assert.True(span.target.activeSelf);
+        Assert.False(span.target.activeSelf);
         Game.Do("wait 0.6");
         Assert.True(span.target.activeSelf);
         Game.Do("wait 0.6");

@@ -17,7 +17,7 @@ public class TitleController : MonoBehaviour {
 		yield return new WaitForSeconds (6);
 		UserData.instance.data.scene = 1;
 		UserData.instance.data.currentExp = 0;
-		Application.LoadLevel("Story");
+		Application.LoadLevel("Main");
 	}
 
 

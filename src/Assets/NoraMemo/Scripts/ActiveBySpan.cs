@@ -14,6 +14,7 @@ public class ActiveBySpan : MonoBehaviour {
 
 	IEnumerator Update01sec () {
 		float startAt = Time.time;
+		last = target.activeSelf;
 		while (true) {
 			//いずれかの期間（x:開始 y:終了）の間だけ表示する
 			float now = Time.time - startAt;
