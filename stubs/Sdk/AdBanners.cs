@@ -4,9 +4,11 @@ using UnityEngine;
 
 namespace NendUnityPlugin.AD
 {
-    public class NendAdIcon : MonoBehaviour
+    // A device's nend ad view (icon or banner): it outlives scene loads; show and hide print what the device shows.
+    public abstract class NendAdView : MonoBehaviour
     {
-        // The device's ad view outlives scene loads.
+        protected abstract string Kind { get; }
+
         void Awake()
         {
             DontDestroyOnLoad(gameObject);
@@ -14,32 +16,23 @@ namespace NendUnityPlugin.AD
 
         public void Show()
         {
-            Debug.Log("[Nend] icon shown " + gameObject.name);
+            Debug.Log("[Nend] " + Kind + " shown " + gameObject.name);
         }
 
         public void Hide()
         {
-            Debug.Log("[Nend] icon hidden " + gameObject.name);
+            Debug.Log("[Nend] " + Kind + " hidden " + gameObject.name);
         }
     }
 
-    public class NendAdBanner : MonoBehaviour
+    public class NendAdIcon : NendAdView
     {
-        // The device's ad view outlives scene loads.
-        void Awake()
-        {
-            DontDestroyOnLoad(gameObject);
-        }
+        protected override string Kind { get { return "icon"; } }
+    }
 
-        public void Show()
-        {
-            Debug.Log("[Nend] banner shown " + gameObject.name);
-        }
-
-        public void Hide()
-        {
-            Debug.Log("[Nend] banner hidden " + gameObject.name);
-        }
+    public class NendAdBanner : NendAdView
+    {
+        protected override string Kind { get { return "banner"; } }
     }
 
     public class NendAdInterstitial
