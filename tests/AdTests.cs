@@ -16,8 +16,12 @@ public class AdTests
         Game.Do(Game.Nora, "wait 1");
         Assert.Equal("今日はあと3回まで", Game.Find("uiroot/ShowCMDialog(Clone)").GetComponent<ShowCMDialogController>().videoViewLimits.text);
         int before = Game.Count(next);
+        int items = Game.Data.itemNum;
+        TapjoyUnity.Tapjoy.AwardCurrency(2);
         Game.Do("send uiroot/ShowCMDialog(Clone) OnClickYes", "wait 6");
         Assert.Equal((35, 35, 3), (Game.Data.maxLife, Game.Data.tapLife, Game.Data.videoViewCounts));
+        // A Tapjoy video's dismissal claims the earned currency as items.
+        Assert.Equal(items + 2 * tapjoy, Game.Data.itemNum);
         Assert.False(Game.Find("uiroot/ShowCMDialog(Clone)"));
         Assert.True(BGMManager.instance.audioSource.isPlaying);
         if (smaad == 1)
@@ -78,6 +82,8 @@ public class AdTests
         Assert.Equal(1, Game.Count(interstitial));
         AdsController.instance.HideBanner();
         Assert.Equal(1, Game.Count(banner.Replace("shown", "hidden")));
+        AdsController.instance.ShowBanner();
+        Assert.Equal(2, Game.Count(banner));
         Game.Do("pause", "resume", "pause", "resume");
         Assert.Equal(2, Game.Count("showInterstitialV2"));
     }
@@ -144,5 +150,13 @@ public class AdTests
         Assert.True(Game.Data.maxLife > 30);
         old.showInterstitial();
         Assert.Equal(1, Game.Count("[ADG] interstitial shown"));
+
+        // An Eball banner (kind 4 here) shows again after it was hidden.
+        (old.bannerKind, old.EBallBanner) = (4, new GameObject("OldEball").AddComponent<EballBannerViewObject>());
+        old.EBallBanner.Load();
+        Game.Do("wait 1.5");
+        old.bannerHide();
+        old.bannerShow();
+        Assert.Equal(1, Game.Count("[Eball] banner shown"));
     }
 }

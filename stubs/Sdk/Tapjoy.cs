@@ -77,6 +77,14 @@ namespace TapjoyUnity
             });
         }
 
+        // For tests: currency the user earned on the device (an offer completed); the next balance request answers it.
+        public static void AwardCurrency(int amount)
+        {
+            balance += amount;
+            Debug.Log("[Tapjoy] awarded " + amount + " coins, balance " + balance);
+            if (OnAwardCurrencyResponse != null) OnAwardCurrencyResponse("coins", balance);
+        }
+
         internal static void PlayVideo(TJPlacement placement)
         {
             if (OnVideoStart != null) OnVideoStart();

@@ -104,6 +104,7 @@ public class AdsController : MonoBehaviour {
 			break;
 		
 		case 5:
+			BannerObj.GetComponent<EballBannerViewObject>().SetVisibility (true);
 			break;
 		
 		default:

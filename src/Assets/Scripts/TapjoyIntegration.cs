@@ -220,6 +220,7 @@ public class TapjoyIntegration : MonoBehaviour
 	{
 		ShowMessage ("HandleOnGetCurrencyBalanceResponse  Currency Balance: " + currencyName + " " + amount);
 		if (amount > 0) {
+			UserData.instance.data.itemNum += amount;
 			UserData.Save ();
 			Tapjoy.SpendCurrency (amount);
 		}
@@ -234,6 +235,7 @@ public class TapjoyIntegration : MonoBehaviour
 	private static void HandleOnGetCurrencyBalanceResponseFailure (string error)
 	{
 		Debug.Log ("C#: HandleOnGetCurrencyBalanceResponseFailure: " + error);
+		GetingCurrencyBalanceResponse = false;
 	}
 
 	// spend currency response

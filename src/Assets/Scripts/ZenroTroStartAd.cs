@@ -17,6 +17,7 @@ public class ZenroTroStartAd : BasicWindowCtrlZenroTro
     {
         if( UserData.instance == null || UserData.instance.data.tutoProgress <= 40 ){
             Destroy(gameObject);
+            return;
         }
         if (autoStartAnime)
         {
@@ -55,7 +56,7 @@ public class ZenroTroStartAd : BasicWindowCtrlZenroTro
             Texture2D texture = www.texture;
 
             // Imageコンポーネントに画像データを拡大率1で反映
-            AdImege.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), AdImege.sprite.pivot);
+            AdImege.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             AdImege.SetNativeSize();
              
         }else{

@@ -39,6 +39,9 @@ public class LoadPR : MonoBehaviour {
 	IEnumerator LoadImage (){
 		WWW w = new WWW (ImageURL);
 		yield return w;
+		if (w.error != null) {
+			yield break;
+		}
 		tex = w.texture;
 		
 		ImageLoaded = true;

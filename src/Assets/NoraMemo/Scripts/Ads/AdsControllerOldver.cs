@@ -94,6 +94,7 @@ public class AdsControllerOldver : MonoBehaviour {
 				ADGUnitySDK.showADG();
 			}
 		} else if(bannerKind == 4){
+			EBallBanner.SetVisibility(true);
 		}
 	}
 	//任意
