@@ -104,9 +104,13 @@ public class ServiceTests
     {
         Game.Returning(d => { d.itemNum = 7; d.stage = 3; d.gotRareChar = new[] { 1, 0, 2, 0, 0 }; d.clearCount = 2; });
         var store = Path.Combine(Application.persistentDataPath, "parse-store.json");
+        // Offline at the first upload (the lookup fails): the next minute's upload still runs.
+        File.WriteAllText(store, "offline");
+        Game.Do("wait 66");
+        Assert.True(Game.Until(() => Game.Output.ToString().Contains("Parse Upload Error")));
+        Assert.Equal("offline", File.ReadAllText(store));
+        File.Delete(store);
         Game.Do("wait 60");
-        Assert.False(File.Exists(store));
-        Game.Do("wait 6");
         var query = ParseObject.GetQuery("UserData").WhereEqualTo("UniqueKey", SystemInfo.deviceUniqueIdentifier);
         Assert.True(Game.Until(() => query.FirstOrDefaultAsync().Result != null));
         Assert.Equal(7, query.FirstOrDefaultAsync().Result.Get<int>("itemNum"));

@@ -65,6 +65,7 @@ public class ShareTests
         Assert.Contains("[Share] " + StageData.MasterByID(1).shareText, Game.Output.ToString());
         Assert.Contains(path + "//screenshot.png", Game.Output.ToString());
         Game.Do("send uiroot/ScreenshotView(Clone) closeWindow", "wait 1");
+        Assert.False(sprite || sprite.texture);
         Assert.Equal(1, Game.Data.itemNum);
         Assert.Equal("回復かんづめを１個プレゼントしました！", DialogManager.Instance.Top);
         Assert.InRange(Game.Data.boostAvailavleTime - TimeHelper.TickSec(), 3590, 3600);

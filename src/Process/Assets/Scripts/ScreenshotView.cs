@@ -9,6 +9,9 @@ public class ScreenshotView : BasicWindowCtrlZenroTro {
 
     //表示中の画像(テクスチャ)
     private Texture2D tex;
+
+    //表示中の画像(スプライト)
+    private Sprite sprite;
     
     //WWW
     private WWW www;
@@ -58,6 +61,7 @@ public class ScreenshotView : BasicWindowCtrlZenroTro {
             
             //テクスチャに読み込む
             www.LoadImageIntoTexture( tex );
+            www.Dispose();
         
         Debug.Log ("tex.width:"+tex.width+" tex.height:"+tex.height);
         
@@ -67,7 +71,7 @@ public class ScreenshotView : BasicWindowCtrlZenroTro {
         Texture2D tex2 = ScaleTexture(tex, width, height);
         
         //ロードした画像(テクスチャ)をUIのImageにセット
-        ssImage.GetComponent <Image> ().sprite = Sprite.Create(tex2, new Rect(0, 0, tex2.width, tex2.height), Vector2.zero);
+        ssImage.GetComponent <Image> ().sprite = sprite = Sprite.Create(tex2, new Rect(0, 0, tex2.width, tex2.height), Vector2.zero);
            ssImage.preserveAspect = true;
         
         //ステータス画像のサイズを調整
@@ -79,6 +83,15 @@ public class ScreenshotView : BasicWindowCtrlZenroTro {
         //明示的にゴミ収集を呼んでおく
         System.GC.Collect();
         }
+
+    //読み込んだ画像を閉じるときに破棄
+    void OnDestroy(){
+        Destroy(tex);
+        if(sprite != null){
+            Destroy(sprite.texture);
+            Destroy(sprite);
+        }
+    }
         
         public void socialSend(){
                 //Instanceを取得

@@ -189,6 +189,7 @@ public class SocialSend : MonoBehaviour {
         }
 
         Debug.Log("SocialSend SendText = " + SendText);
+        w.Dispose();
         Loading = false;
 
     }

@@ -9,6 +9,7 @@ public class ParseController : MonoBehaviour
 		float uploadTime;
 		public bool restoreMode = true;
 		bool uploading = false;
+		bool restoreReady = false;
 		float restoreTimeout = 0f;
 		ParseObject parseUserData;
 		string deviceId;
@@ -29,8 +30,12 @@ public class ParseController : MonoBehaviour
 				ParseQuery<ParseObject> innerQuery = ParseObject.GetQuery ("UserData").WhereEqualTo ("UniqueKey", deviceId);
 				ParseQuery<ParseObject> query = innerQuery.OrderByDescending ("updatedAt");
 				query.FirstAsync ().ContinueWith (task => {
+						if (task.IsFaulted) {
+								Debug.Log ("Parse Restore Error:  " + task.Exception.InnerException.Message);
+								return;
+						}
 						parseUserData = task.Result;
-						restoreUserData ();
+						restoreReady = true;
 				});		
 		}
 
@@ -43,6 +48,11 @@ public class ParseController : MonoBehaviour
 		// Update is called once per frame
 		void Update ()
 		{
+				//復元はメインスレッドで行う
+				if (restoreReady == true) {
+						restoreReady = false;
+						restoreUserData ();
+				}
 				if (restoreMode == true) {
 						restoreTimeout += Time.deltaTime;
 						if (restoreTimeout > 5) {
@@ -118,8 +128,16 @@ public class ParseController : MonoBehaviour
 				ParseQuery<ParseObject> innerQuery = ParseObject.GetQuery ("UserData").WhereEqualTo ("UniqueKey", deviceId);
 				ParseQuery<ParseObject> query = innerQuery.OrderByDescending ("updatedAt");
 				query.FirstAsync ().ContinueWith (task => {
+						if (task.IsFaulted) {
+								Debug.Log ("Parse Delete Error:  " + task.Exception.InnerException.Message);
+								return;
+						}
 						parseUserData = task.Result;
 						parseUserData.DeleteAsync ().ContinueWith ((taskd) => {
+								if (taskd.IsFaulted) {
+										Debug.Log ("Parse Delete Error:  " + taskd.Exception.InnerException.Message);
+										return;
+								}
 								Application.Quit ();
 						});
 				});	
@@ -133,6 +151,11 @@ public class ParseController : MonoBehaviour
 				uploading = true;
 				ParseQuery<ParseObject> query = ParseObject.GetQuery ("UserData").WhereEqualTo ("UniqueKey", deviceId);
 				query.FirstOrDefaultAsync ().ContinueWith (task => {
+						if (task.IsFaulted) {
+								Debug.Log ("Parse Upload Error:  " + task.Exception.InnerException.Message);
+								uploading = false;
+								return;
+						}
 							
 						Debug.Log ("********** result ==>" + task.Result);			
 						if (task.Result == null) {
@@ -148,6 +171,7 @@ public class ParseController : MonoBehaviour
 						
 						parseUserData.SaveAsync ().ContinueWith (t2 => {
 								Debug.Log ("********** saving **************");
+								uploading = false;
 								if ((t2.IsFaulted || t2.IsCanceled) && t2.Exception != null) {
 										foreach (var e in t2.Exception.InnerExceptions) {
 												ParseException exception = (ParseException)e;
@@ -156,7 +180,6 @@ public class ParseController : MonoBehaviour
 										}
 								}
 						});
-						uploading = false;
 				});
 		}
 

@@ -35,6 +35,7 @@ public class ReviewDialogController : BasicWindowCtrlZenroTro {
 
     public void OnClickNo() {
         userData.data.appReviewNeverShow = true;
+		UserData.Save();
         OnCloseButton();
     }
 

@@ -32,6 +32,7 @@ public class ReviewDialogControllerForEnding : BasicWindowCtrlZenroTro {
 
     public void OnClickNo() {
         userData.data.appReviewNeverShow = true;
+		UserData.Save();
         OnCloseButton();
     }
 
