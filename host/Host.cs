@@ -30,7 +30,9 @@ public static class Host
         if (words.Length == 0) return true;
         switch (words[0])
         {
-            case "wait": Engine.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture)); return !Engine.QuitRequested || Quit();
+            case "wait":
+                if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) { Console.WriteLine("(wait needs seconds)"); break; }
+                Engine.RunFor(seconds); return !Engine.QuitRequested || Quit();
             case "send": Send(words); break;
             case "dialog":
                 if (!DialogManager.Instance.Press(words.Length > 1 && words[1] == "ok")) Console.WriteLine("(no dialog is open)");

@@ -27,10 +27,11 @@ public class ShareTests
         Assert.True(row.tapDisableFlg);
         Assert.Equal(TextManageData.GetByStage(2)[0].text.Replace(":", "\r\n"), Game.Text("uiroot/story/elementRoot/BookTextElement"));
         Game.Do("wait 3");
-        Assert.False(row.tapDisableFlg);
+        Assert.True(row.tapDisableFlg);
         Assert.True(Game.Find("uiroot/story"));
         Game.Do("wait 15");
         Assert.False(Game.Find("uiroot/story"));
+        Assert.False(row.tapDisableFlg);
         Assert.False(ComebackStoryController.instance.CBWinBG.activeSelf);
         Assert.Equal("bgm1", BGMManager.instance.audioSource.clip.name);
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Tapjoy SDK (TapjoyUnity): connects at start, placements load and become ready, ShowContent plays a 3-second video; currency calls answer.
+// Stand-in for the Tapjoy SDK (TapjoyUnity): connects at start, placements load and become ready, ShowContent plays a 3-second video; currency calls answer, and only a test's AwardCurrency gives the user coins.
 using System;
 using UnityEngine;
 

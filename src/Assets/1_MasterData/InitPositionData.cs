@@ -35,6 +35,7 @@ public class InitPositionData {
 		if ( www.error == null ) {		
 			Masters = JsonMapper.ToObject<InitPositionData[]>( www.text );
 		}
+		www.Dispose();
 	}
 
 	public static InitPositionData GetPlayerPosition(int stage)

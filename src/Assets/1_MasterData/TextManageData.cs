@@ -113,7 +113,7 @@ public class TextManageData {
 			return def;
 		}
 		try {
-			r = float.Parse(s);
+			r = float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 		} catch(Exception e){
 			Debug.Log(e.Message);
 		}

@@ -101,8 +101,8 @@ public class AruAruWinController : MonoBehaviour {
 
 	public void onClickClose(){
 		if(GameObject.FindGameObjectsWithTag("window").Length == 0){
-			AdsController.instance.IconHide1 ();
-			AdsController.instance.IconHide2 ();
+			AdsController.instance.IconShow1 ();
+			AdsController.instance.IconShow2 ();
 		}
 		StartCoroutine (CloseAction());
 	}

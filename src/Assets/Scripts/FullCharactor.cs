@@ -55,6 +55,10 @@ public class FullCharactor : MonoBehaviour
 
         yield return new WaitForSeconds(time);
 
+        if (destroyFlg)
+        {
+            Destroy(gameObject);
+        }
     }
 
     public void Shake(float time)

@@ -45,9 +45,9 @@ public class ComebackStoryItem : MonoBehaviour {
 		OnComplete (manageCount == textManage.Length - 1);
 	}
 	private void OnComplete (bool stageLastFlg){
-		tapDisableFlg = false;
  		Main.instance.frontFadeMain.SetActive (false);
 		if (stageLastFlg == true) {
+			tapDisableFlg = false;
 			BGMManager.instance.playBGM(TextManageData.MasterByID(UserData.instance.data.textManageProgress).bgm);
 			ComebackStoryController.instance.CBWinBG.SetActive(false);
 		} else {

@@ -108,7 +108,10 @@ public class DebugWindow : MonoBehaviour
 	}
 
 	public void OnInputFieldAddExp(){
-		int addexp = int.Parse(expInputField.textComponent.text);
+		int addexp;
+		if (!int.TryParse(expInputField.textComponent.text, out addexp)) {
+			return;
+		}
 		userData.data.currentExp += addexp;
 		userData.data.textManageProgress = TextManageData.GetLastByStageAndSceneAndPoints (userData.data.stage, 2, userData.data.currentExp).id;
 		UserData.Save ();
@@ -177,6 +180,7 @@ public class DebugWindow : MonoBehaviour
 				}
 			} else {
 				checksec++;
+				sum = lastFps;
 
 				avg = lastFps;
 				max = lastFps;

@@ -9,6 +9,7 @@ public class SideStoryWin : MonoBehaviour {
 	public GameObject scrollArea;
 	public UnityEngine.UI.Text storyText;
 	public SideStoryData sideStoryData;
+	private bool closing = false;
 
 
 	void Start () {
@@ -47,6 +48,10 @@ public class SideStoryWin : MonoBehaviour {
 
 
 	public void OnClickClose(){
+		if (closing) {
+			return;
+		}
+		closing = true;
 		StartCoroutine (EndCo ());
 	}
 

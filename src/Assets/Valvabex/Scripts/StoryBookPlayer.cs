@@ -47,7 +47,7 @@ public class StoryBookPlayer : MonoBehaviour {
 			if (l.destroyPrefab != string.Empty) {
 				for (int i = 0; i < manageList.Count; i++) {
 					if (manageList [i].prefab == l.destroyPrefab) {
-						manageList.RemoveAt (i);
+						manageList.RemoveAt (i--);
 					}
 				}
 			}
