@@ -106,7 +106,9 @@ public class ServiceTests
         var store = Path.Combine(Application.persistentDataPath, "parse-store.json");
         // Offline at the first upload (the lookup fails): the next minute's upload still runs.
         File.WriteAllText(store, "offline");
-        Game.Do("wait 66");
+        Game.Do("wait 60");
+        Assert.DoesNotContain("Starting Parse Upload", Game.Output.ToString());
+        Game.Do("wait 6");
         Assert.True(Game.Until(() => Game.Output.ToString().Contains("Parse Upload Error")));
         Assert.Equal("offline", File.ReadAllText(store));
         File.Delete(store);
