@@ -9,8 +9,8 @@ public class DeviceHelper : ScriptableObject
 		_init = true;
 		_platform = Application.platform;
 		if( _platform == RuntimePlatform.Android ){
-			var playerActivityClass = new AndroidJavaClass("android.os.Build");
-			var MANUFACTURER = playerActivityClass.GetStatic<string>("MANUFACTURER");
+			var buildClass = new AndroidJavaClass("android.os.Build");
+			var MANUFACTURER = buildClass.GetStatic<string>("MANUFACTURER");
 			_isKindle = ( MANUFACTURER == "Amazon" );
 		}
 	}

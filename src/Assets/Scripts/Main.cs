@@ -339,23 +339,23 @@ public class Main : MonoBehaviour
             return;
         }
 
-        TextManageData[] sceneTextDatalist2 = TextManageData.GetByStageAndScene(userData.data.stage, userData.data.scene);
+        TextManageData[] sceneTextDataList = TextManageData.GetByStageAndScene(userData.data.stage, userData.data.scene);
 
-        int nextTextType = 0;
-        foreach (TextManageData v in sceneTextDatalist2)
+        int nextTextId = 0;
+        foreach (TextManageData v in sceneTextDataList)
         {
             if (TextManageData.MasterByID(userData.data.textManageProgress).point == v.point)
             {
                 MainWin.GetComponent<StoryBookPlayer>().ShowPage(v);
 
-                nextTextType = v.id;
+                nextTextId = v.id;
 
                 StartCoroutine(TapDisableWait());
             }
 
-            if (nextTextType != 0)
+            if (nextTextId != 0)
             {
-                userData.data.textManageProgress = nextTextType;
+                userData.data.textManageProgress = nextTextId;
 
             }
         }
@@ -387,8 +387,8 @@ public class Main : MonoBehaviour
         }
         else if (DateTime.Today != UserData.instance.data.videoBoostOverLastDay)
         {
-            GameObject NoraGiveLine = UGUITools.LoadAndAddChild(uiroot, "PleaseTapNoraDialog");
-            NoraGiveLine.transform.localPosition = Vector3.zero;
+            GameObject pleaseTapNoraDialog = UGUITools.LoadAndAddChild(uiroot, "PleaseTapNoraDialog");
+            pleaseTapNoraDialog.transform.localPosition = Vector3.zero;
 
             UserData.instance.data.videoBoostOverLastDay = DateTime.Today;
         }

@@ -18,12 +18,12 @@ public class NumText: MonoBehaviour {
 	
 	}
 
-	public void SetText(string s, float size = 90, Align param = Align.Left){
+	public void SetText(string s, float size = 90, Align align = Align.Left){
 		float w = size/1.4f;
 		float px = 0;
-		if (param == Align.Center){
+		if (align == Align.Center){
 			px = ((s.Length / 2.0f) * w - w / 2) * -1;
-		}else if (param == Align.Right){
+		}else if (align == Align.Right){
 			px = (s.Length-1) * w * -1;
 		}
 

@@ -46,8 +46,8 @@ public class ScreenshotView : BasicWindowCtrlZenroTro {
         if(timeleft > 0 && scrMode != 2){
             shareIncentiveAvailText2.gameObject.SetActive(true);
 
-            System.TimeSpan tempClearTimeSpan = new System.TimeSpan(0, 0, (int)timeleft);
-            shareIncentiveAvailText.text =  tempClearTimeSpan.Hours + TextData.MasterByID(1).text + tempClearTimeSpan.Minutes + TextData.MasterByID (2).text + tempClearTimeSpan.Seconds + TextData.MasterByID (3).text;
+            System.TimeSpan timeLeftSpan = new System.TimeSpan(0, 0, (int)timeleft);
+            shareIncentiveAvailText.text =  timeLeftSpan.Hours + TextData.MasterByID(1).text + timeLeftSpan.Minutes + TextData.MasterByID (2).text + timeLeftSpan.Seconds + TextData.MasterByID (3).text;
         }else{
             shareIncentiveAvailText2.gameObject.SetActive(false);
             shareIncentiveAvailText.text = TextData.MasterByID (2104).text.Replace(":","\r\n");

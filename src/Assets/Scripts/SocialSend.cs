@@ -128,12 +128,12 @@ public class SocialSend : MonoBehaviour {
         DateTime LastDate = System.DateTime.Parse(PlayerPrefs.GetString(KEY_LASTDATE, System.DateTime.Now.AddSeconds(-WaitSecForServerReget * 2).ToString()));
 
         //経過時間を取得
-        float UpdateWatch = (float)(System.DateTime.Now - LastDate).TotalSeconds;
+        float passSec = (float)(System.DateTime.Now - LastDate).TotalSeconds;
 
-        Debug.Log("SocialSend passsec = " + UpdateWatch);
-        Debug.Log("SocialSend (passsec >= WaitSecForServerReget) = " + (UpdateWatch >= WaitSecForServerReget));
+        Debug.Log("SocialSend passsec = " + passSec);
+        Debug.Log("SocialSend (passsec >= WaitSecForServerReget) = " + (passSec >= WaitSecForServerReget));
 
-        if (UpdateWatch >= WaitSecForServerReget)
+        if (passSec >= WaitSecForServerReget)
         {
             Debug.Log("SocialSend Loaded by servernew");
             Debug.Log("SocialSend WaitSecForServerReget = " + WaitSecForServerReget);

@@ -85,8 +85,8 @@ public class UserData
 		public static void Save ()
 		{
 				BeforeSave ();
-				byte[] json_bytes = MsgPackHelper.Pack (instance.data);      
-				ES2.Save<byte> (json_bytes, SAVE_PATH);
+				byte[] msgpack_bytes = MsgPackHelper.Pack (instance.data);      
+				ES2.Save<byte> (msgpack_bytes, SAVE_PATH);
 		}
 
 		static void BeforeSave ()
@@ -97,8 +97,8 @@ public class UserData
 		public static void Load ()
 		{
 				if (ES2.Exists(SAVE_PATH)){
-						byte[] json_bytes = ES2.LoadArray<byte>(SAVE_PATH);
-						instance.data = (StoredData)MsgPackHelper.UnPack (json_bytes, typeof(StoredData));
+						byte[] msgpack_bytes = ES2.LoadArray<byte>(SAVE_PATH);
+						instance.data = (StoredData)MsgPackHelper.UnPack (msgpack_bytes, typeof(StoredData));
 				}
 		}
 

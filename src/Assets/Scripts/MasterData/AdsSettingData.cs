@@ -49,13 +49,13 @@ public class AdsSettingData
 
     static public int RefreshMovieKind()
     {
-        int evenSum = 0;
+        int totalRatio = 0;
         foreach (var adsSet in AdsSettingData.loadByType(0))
         {
-            evenSum += adsSet.ratio;
+            totalRatio += adsSet.ratio;
         }
 
-        int randomNum = UnityEngine.Random.Range(0, evenSum);
+        int randomNum = UnityEngine.Random.Range(0, totalRatio);
 
         int ratioSum = 0;
         foreach (var adsSet in AdsSettingData.loadByType(0))
@@ -73,13 +73,13 @@ public class AdsSettingData
 
     static public int RefreshBannerKind()
     {
-        int evenSum = 0;
+        int totalRatio = 0;
         foreach (var adsSet in AdsSettingData.loadByType(1))
         {
-            evenSum += adsSet.ratio;
+            totalRatio += adsSet.ratio;
         }
 
-        int randomNum = UnityEngine.Random.Range(0, evenSum);
+        int randomNum = UnityEngine.Random.Range(0, totalRatio);
 
         int ratioSum = 0;
         foreach (var adsSet in AdsSettingData.loadByType(1))

@@ -65,8 +65,8 @@ public class EventTextData
                 string[] faceStrArr = item.face.Split(',');
                 foreach (var eachData in faceStrArr)
                 {
-                    string[] faceStrArr2 = eachData.Split('#');
-                    item.faceList[int.Parse(faceStrArr2[0])] = int.Parse(faceStrArr2[1]); ;
+                    string[] facePair = eachData.Split('#');
+                    item.faceList[int.Parse(facePair[0])] = int.Parse(facePair[1]); ;
                 }
             }
             setList.Add(item);

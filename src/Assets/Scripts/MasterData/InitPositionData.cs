@@ -22,8 +22,8 @@ public class InitPositionData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("InitPosition");	
-		Masters = JsonMapper.ToObject<InitPositionData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("InitPosition");	
+		Masters = JsonMapper.ToObject<InitPositionData[]>( textAsset.text );
 	}
 
 	public static IEnumerator loadFromWWW()

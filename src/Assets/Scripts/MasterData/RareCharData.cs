@@ -25,8 +25,8 @@ public class RareCharData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("RareChar");
-		Masters = JsonMapper.ToObject<RareCharData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("RareChar");
+		Masters = JsonMapper.ToObject<RareCharData[]>( textAsset.text );
 		ReplaceString();
 	}
 	

@@ -20,8 +20,8 @@ public class SideStoryData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("SideStoryText");
-		Masters = JsonMapper.ToObject<SideStoryData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("SideStoryText");
+		Masters = JsonMapper.ToObject<SideStoryData[]>( textAsset.text );
 	}
 
 	public static IEnumerator loadFromWWW()

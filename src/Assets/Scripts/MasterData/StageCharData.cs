@@ -22,8 +22,8 @@ public class StageCharData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("StageChar");
-		Masters = JsonMapper.ToObject<StageCharData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("StageChar");
+		Masters = JsonMapper.ToObject<StageCharData[]>( textAsset.text );
 	}
 
     public static IEnumerator loadFromWWW()

@@ -24,8 +24,8 @@ public class StageData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("Stage");
-		Masters = JsonMapper.ToObject<StageData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("Stage");
+		Masters = JsonMapper.ToObject<StageData[]>( textAsset.text );
 	}
 
 	public static IEnumerator loadFromWWW()

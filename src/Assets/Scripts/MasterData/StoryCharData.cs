@@ -25,8 +25,8 @@ public class StoryCharData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("StoryChar");
-		Masters = JsonMapper.ToObject<StoryCharData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("StoryChar");
+		Masters = JsonMapper.ToObject<StoryCharData[]>( textAsset.text );
 		ReplaceString();
 	}
 

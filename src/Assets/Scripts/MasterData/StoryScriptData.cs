@@ -24,8 +24,8 @@ public class StoryScriptData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("StoryScript");
-		Masters = JsonMapper.ToObject<StoryScriptData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("StoryScript");
+		Masters = JsonMapper.ToObject<StoryScriptData[]>( textAsset.text );
 	}
 
 	public static IEnumerator loadFromWWW()

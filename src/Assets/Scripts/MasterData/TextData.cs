@@ -16,8 +16,8 @@ public class TextData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("textData");
-		Masters = JsonMapper.ToObject<TextData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("textData");
+		Masters = JsonMapper.ToObject<TextData[]>( textAsset.text );
 	}
 
 	public static IEnumerator loadFromWWW()

@@ -45,8 +45,8 @@ public class TextManageData {
 	public static void LoadMasters()
 	{
 		if (Masters != null) return;
-		TextAsset www = Resources.Load<TextAsset>("textManage");
-		Masters = JsonMapper.ToObject<TextManageData[]>( www.text );
+		TextAsset textAsset = Resources.Load<TextAsset>("textManage");
+		Masters = JsonMapper.ToObject<TextManageData[]>( textAsset.text );
 		ConvertData();
 	}
 	
@@ -64,9 +64,9 @@ public class TextManageData {
 
 	public static void ConvertData(){
 		List<TextManageData> list = new List<TextManageData>();
-		string[] defaultRect1 = { string.Empty, string.Empty, string.Empty, string.Empty };
-		string[] defaultRect2 = { string.Empty, string.Empty, string.Empty, string.Empty };
-		int firstPoint = 0;
+		string[] lastTextRect = { string.Empty, string.Empty, string.Empty, string.Empty };
+		string[] lastImageRect = { string.Empty, string.Empty, string.Empty, string.Empty };
+		int prevPoint = 0;
 		int page = 0;
 		int nstage = 1;
 		int nscene = 1;
@@ -74,9 +74,9 @@ public class TextManageData {
 			string[] rect = m.rect.Split(new char[]{'#'});
 			if(rect == null || rect.Length != 4){
 				if(m.text != string.Empty){
-					rect = defaultRect1;
+					rect = lastTextRect;
 				} else {
-					rect = defaultRect2;
+					rect = lastImageRect;
 				}
 			}
 			m.x = parseFloat ( rect[0], m.text == string.Empty ? Default.imageX : Default.textX);
@@ -86,9 +86,9 @@ public class TextManageData {
 			
 			list.Add(m);
 			if(m.text != string.Empty){
-				defaultRect1 = rect;
+				lastTextRect = rect;
 			} else {
-				defaultRect2 = rect;
+				lastImageRect = rect;
 			}
 
 			if(nstage != m.stage){
@@ -98,11 +98,11 @@ public class TextManageData {
 			} else if(nscene != m.scene){
 				page = 0;
 				nscene = m.scene;
-			} else if(firstPoint != m.point){
+			} else if(prevPoint != m.point){
 				page++;
 			}
 			m.page = page;
-			firstPoint = m.point;
+			prevPoint = m.point;
 		}
 		Masters = list.ToArray();
 	}
