@@ -23,8 +23,8 @@ public class AdsController : MonoBehaviour {
 	public bool checkShowAuthenticity = false;
 	bool CheckingShowVideo = false;
 
-	public bool LoadedAdstirVideoFrefab = false;
-	public bool LoadedSmaAdVideoFrefab = false;
+	public bool LoadedAdstirVideoPrefab = false;
+	public bool LoadedSmaAdVideoPrefab = false;
 	List<int> errorVideoIds = new List<int>();
 
 	bool firstResume = false;
@@ -177,8 +177,8 @@ public class AdsController : MonoBehaviour {
 			break;
 		
 		case 1:
-			if(LoadedAdstirVideoFrefab == false){
-				LoadedAdstirVideoFrefab = true;
+			if(LoadedAdstirVideoPrefab == false){
+				LoadedAdstirVideoPrefab = true;
 				Instantiate((GameObject)Resources.Load("AdstirVideo"));
 			}else{
 				AdStirIntegration.instance.Load ();
@@ -186,8 +186,8 @@ public class AdsController : MonoBehaviour {
 			break;
 		
 		case 2:
-			if(LoadedSmaAdVideoFrefab == false){
-				LoadedSmaAdVideoFrefab = true;
+			if(LoadedSmaAdVideoPrefab == false){
+				LoadedSmaAdVideoPrefab = true;
 				Instantiate((GameObject)Resources.Load("SmaAdVideo"));
 			}
 			break;
@@ -327,7 +327,7 @@ public class AdsController : MonoBehaviour {
 		}
 
 		if(GameObject.Find("Controller") && UserData.instance.data.storyComplete){		//ゲーム画面にいて、ストーリーが終了していたら
-			GameObject o = Instantiate(Resources.Load<GameObject>("ZenroTroStartAd")) as GameObject;
+			GameObject o = Instantiate(Resources.Load<GameObject>("ZenroTroStartAd"));
 			o.transform.SetParent (Main.instance.uiroot.transform,false);
 			zenroTroAdsBeing = true;
 		}

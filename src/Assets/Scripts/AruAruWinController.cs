@@ -22,7 +22,7 @@ public class AruAruWinController : MonoBehaviour {
 
 	public void Show(int aruaruId){
 		SoundEffect.Play ("se_Rare");
-		var kid = RareCharData.MasterByID (aruaruId);
+		var rareCharData = RareCharData.MasterByID (aruaruId);
 
 		if(aruaruId>1){
 			StartCoroutine (loadAruAruImg(aruaruId));
@@ -30,21 +30,21 @@ public class AruAruWinController : MonoBehaviour {
 			mainImage.sprite = Resources.Load<Sprite>("Chara_rare_Image"+aruaruId);
 		}
 		this.gameObject.transform.localPosition = new Vector3(0,0,0);
-		description.text = kid.name;
+		description.text = rareCharData.name;
 
-		if(kid.chihiro != string.Empty){
-			chihiroText.text = kid.chihiro;
+		if(rareCharData.chihiro != string.Empty){
+			chihiroText.text = rareCharData.chihiro;
 		}else{
 			chihiroObj.SetActive (false);
 		}
 
-		if(kid.akari != string.Empty){
-			akariText.text = kid.akari;
+		if(rareCharData.akari != string.Empty){
+			akariText.text = rareCharData.akari;
 		}else{
 			akariObj.SetActive (false);
 		}
 
-		if(kid.akari != string.Empty && kid.chihiro == string.Empty){
+		if(rareCharData.akari != string.Empty && rareCharData.chihiro == string.Empty){
 			akariObj.transform.localPosition = chihiroObj.transform.localPosition;
 		}
 
@@ -55,8 +55,7 @@ public class AruAruWinController : MonoBehaviour {
 	}
 
 	IEnumerator loadAruAruImg(int id){
-		string OSName = string.Empty;
-		OSName = "android";
+		string OSName = "android";
 		
 		Debug.Log ("Start loadAruAruImg");
 		Debug.Log ("OSName:" + OSName);

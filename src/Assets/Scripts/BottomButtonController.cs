@@ -93,8 +93,7 @@ public class BottomButtonController : MonoBehaviour {
 
 	public void OnClickShop(){
 		GameObjectHelper.DestroyByTag ("window");
-		GameObject window;
-		window = UGUITools.LoadAndAddChild (Main.instance.uiroot, "PurchaseWindow");
+		GameObject window = UGUITools.LoadAndAddChild (Main.instance.uiroot, "PurchaseWindow");
 		window.transform.localPosition = Vector3.zero;
 		Main.instance.UIBG.SetActive (false);
 

@@ -29,10 +29,8 @@ public class Broadcaster : MonoBehaviour {
 	void Start () {
 
 		yuruAnimList = new List <Sprite[]>();
-		Sprite[] yuru1 = Resources.LoadAll<Sprite>("sumaho1");
-		yuruAnimList.Add(yuru1);
-		Sprite[] yuru2 = Resources.LoadAll<Sprite>("sumaho2");
-		yuruAnimList.Add(yuru2);
+		yuruAnimList.Add(Resources.LoadAll<Sprite>("sumaho1"));
+		yuruAnimList.Add(Resources.LoadAll<Sprite>("sumaho2"));
 
 		secTime = -999f;
 

@@ -95,7 +95,7 @@ public class DictController : MonoBehaviour {
 		}
 
 		//達成度表示
-		completeNumText.text = ((int)( (float)countGot / (float)countNum * 100.0f) ).ToString() + "%" ;
+		completeNumText.text = ((int)( (float)countGot / countNum * 100.0f) ).ToString() + "%" ;
 	}
 
 	//ボタンクリック

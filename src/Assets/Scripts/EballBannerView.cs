@@ -14,9 +14,7 @@ public class EballBannerView : MonoBehaviour {
 		banner.Load(); 												//バナー広告のロード
 		banner.SetVisibility(true);									//バナー広告の有効化
 		
-		bool canDisplayBanner = false;
-		canDisplayBanner = banner.CanDisplayed();
-		if (canDisplayBanner) {
+		if (banner.CanDisplayed()) {
 			Debug.Log("can Displayed");
 			
 		} else {

@@ -77,17 +77,13 @@ private UserData userData;
         }else{
             int seq = labelSeq;
             string title = "ひとりぼっちのノラ";
-            string message = text;
-            string ticker = text;
-            //置き換え
-            string soundname = soundName;
             setsec = setsec * 1000;
-             builder = new Area730.Notifications.NotificationBuilder(seq, title, message)
+             builder = new Area730.Notifications.NotificationBuilder(seq, title, text)
                .setAlertOnlyOnce(true)
                .setDelay(setsec)
                .setSmallIcon("icon_144")
-               .setSound(soundname)
-               .setTicker(ticker);
+               .setSound(soundName)
+               .setTicker(text);
              Area730.Notifications.AndroidNotifications.scheduleNotification(builder.build());
                }
     }

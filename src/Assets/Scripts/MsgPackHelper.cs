@@ -11,16 +11,14 @@ public class MsgPackHelper{
 
 	static MsgPackHelper()
 	{
-		TripleDESCryptoServiceProvider rm = new TripleDESCryptoServiceProvider();
-		DesKey = rm.Key;
-		DesIV  = rm.IV;
+		TripleDESCryptoServiceProvider tripleDes = new TripleDESCryptoServiceProvider();
+		DesKey = tripleDes.Key;
+		DesIV  = tripleDes.IV;
 	}
 	
 	public static byte[] Pack( object value )
 	{
-		ObjectPacker p = new ObjectPacker();
-		byte[] bin = p.Pack( value );
-		return bin;
+		return new ObjectPacker().Pack( value );
 	}
 	
 	//--------------------------------------
@@ -33,9 +31,7 @@ public class MsgPackHelper{
 	
 	public static object UnPack( byte[] bytes, Type type )
 	{
-		ObjectPacker p = new ObjectPacker();
-		var value = p.Unpack( type, bytes );
-		return value;
+		return new ObjectPacker().Unpack( type, bytes );
 	}
 	
 	//--------------------------------------

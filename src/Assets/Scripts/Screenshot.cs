@@ -124,7 +124,7 @@ public class Screenshot : MonoBehaviour {
                 Capturing = false;
                
         //スクリーンショットビューの準備
-        GameObject ssViewObj = UGUITools.LoadAndAddChild ( Main.instance.uiroot, "ScreenshotView") as GameObject;
+        GameObject ssViewObj = UGUITools.LoadAndAddChild ( Main.instance.uiroot, "ScreenshotView");
         
         ScreenshotView ssView = ssViewObj.GetComponent<ScreenshotView> ();
         ssView.scrMode = scrMode;

@@ -48,7 +48,7 @@ public class TapjoyIntegration : MonoBehaviour
 
 		// For more information about user data visit http://dev.tapjoy.com/unity/#5-tracking-user-behavioral-data		
 		Tapjoy.SetAppDataVersion("99999999");
-		Tapjoy.SetUserID (SystemInfo.deviceUniqueIdentifier.ToString ());
+		Tapjoy.SetUserID (SystemInfo.deviceUniqueIdentifier);
 		Tapjoy.SetUserLevel (1);
 		Tapjoy.SetUserFriendCount (0);
 		Tapjoy.SetUserCohortVariable (1, "User");
@@ -132,8 +132,7 @@ public class TapjoyIntegration : MonoBehaviour
 
 	public static void ShowMessage (string format, params object[] args)
 	{
-		string message = string.Format (format, args);
-		Debug.Log (message);
+		Debug.Log (string.Format (format, args));
 	}
 
 	public static void SetBGMObject (GameObject _bgmObject)

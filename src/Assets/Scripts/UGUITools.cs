@@ -25,8 +25,7 @@ public class UGUITools : MonoBehaviour {
     //ロードしてSetParentを行う
     public static GameObject LoadAndAddChild(GameObject parent, string prefabName){
         GameObject prefab = Resources.Load (prefabName) as GameObject;
-        GameObject go = AddChild (parent, prefab);
-        return go;
+        return AddChild (parent, prefab);
     }
 
 }

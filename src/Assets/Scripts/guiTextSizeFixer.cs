@@ -28,7 +28,7 @@ public class guiTextSizeFixer : MonoBehaviour
 		//エラー処理
 		if(this.GetComponent<GUIText>() == null) Debug.LogError("guiTextSizeFixer Error : No guiText exists.");
 
-		float fixSize = (int)fixTo == 0 ? Screen.height : Screen.width;
+		float fixSize = fixTo == SIZEFIX.HEIGHT ? Screen.height : Screen.width;
 		fixSize *= size;
 		
 		this.GetComponent<GUIText>().fontSize = Mathf.FloorToInt(fixSize);

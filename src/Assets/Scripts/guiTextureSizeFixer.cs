@@ -46,14 +46,14 @@ public class guiTextureSizeFixer : MonoBehaviour
 		float x,y;
 		float w,h;
 
-		float fixSize = (int)fixTo == 0 ? Screen.height : Screen.width;
-		float Image_fixSize = (int)fixTo == 0 ? this.GetComponent<GUITexture>().texture.height : this.GetComponent<GUITexture>().texture.width;
+		float fixSize = fixTo == SIZEFIX.HEIGHT ? Screen.height : Screen.width;
+		float Image_fixSize = fixTo == SIZEFIX.HEIGHT ? this.GetComponent<GUITexture>().texture.height : this.GetComponent<GUITexture>().texture.width;
 		
 		h = fixSize * size;
 		float mag = h / Image_fixSize ;
 		
-		w = (int)fixTo == 0 ? (this.GetComponent<GUITexture>().texture.width * mag) : h;
-		h = (int)fixTo == 0 ? h : (this.GetComponent<GUITexture>().texture.height * mag);
+		w = fixTo == SIZEFIX.HEIGHT ? (this.GetComponent<GUITexture>().texture.width * mag) : h;
+		h = fixTo == SIZEFIX.HEIGHT ? h : (this.GetComponent<GUITexture>().texture.height * mag);
 
 		//Xの位置設定
 		switch (anchorX)

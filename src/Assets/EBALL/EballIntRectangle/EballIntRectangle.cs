@@ -18,8 +18,7 @@ public class EballIntRectangle : MonoBehaviour {
 				Debug.Log("IntRectangleDidReceiveAd");
 			}
 		}, 2);
-		bool canDisplayed = rectangleView.CanDisplayed ();
-		if (canDisplayed) {
+		if (rectangleView.CanDisplayed ()) {
 			Debug.Log ("can Displayed");
 		} else {
 			Debug.Log ("can't Displayed");

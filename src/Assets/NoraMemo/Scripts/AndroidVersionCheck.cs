@@ -3,16 +3,13 @@ using UnityEngine;
 public class AndroidVersionCheck {
 
 	public string GetAppVersionName_Android () {
-		AndroidJavaObject packageInfo = GetPackageInfo ();
-		string versionName = packageInfo.Get<string> ("versionName");
-		return versionName;
+		return GetPackageInfo ().Get<string> ("versionName");
 	}
 
 	private AndroidJavaObject GetPackageInfo () {
 		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject context = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity").Call<AndroidJavaObject> ("getApplicationContext");
 		AndroidJavaObject packageManager = context.Call<AndroidJavaObject> ("getPackageManager");
-		AndroidJavaObject packageInfo = packageManager.Call<AndroidJavaObject> ("getPackageInfo", context.Call<string> ("getPackageName"), packageManager.GetStatic<int> ("GET_ACTIVITIES"));
-		return packageInfo;
+		return packageManager.Call<AndroidJavaObject> ("getPackageInfo", context.Call<string> ("getPackageName"), packageManager.GetStatic<int> ("GET_ACTIVITIES"));
 	}
 }

@@ -42,24 +42,20 @@ public class ChibiCharData
 
     static public int GetCharIDByStageAndTarget(int stage, int target)
     {
-        ChibiCharData resultTapDialog = Masters.Where(m => m.stage == stage && m.target == target).FirstOrDefault();
+        ChibiCharData chibiChar = Masters.Where(m => m.stage == stage && m.target == target).FirstOrDefault();
 
-        return resultTapDialog.charId;
+        return chibiChar.charId;
     }
 
     static public ChibiCharData GetByStageAndTarget(int stage, int target)
     {
-        ChibiCharData resultTapDialog = Masters.Where(m => m.stage == stage && m.target == target).FirstOrDefault();
-
-        return resultTapDialog;
+        return Masters.Where(m => m.stage == stage && m.target == target).FirstOrDefault();
     }
 
 
     static public ChibiCharData GetByStageAndCharIdAndTarget(int stage,int charId, int target)
     {
-        ChibiCharData resultTapDialog = Masters.Where(m => m.stage == stage && m.charId == charId && m.target == target).FirstOrDefault();
-
-        return resultTapDialog;
+        return Masters.Where(m => m.stage == stage && m.charId == charId && m.target == target).FirstOrDefault();
     }
 
     static public ChibiCharData MasterByID(int id)

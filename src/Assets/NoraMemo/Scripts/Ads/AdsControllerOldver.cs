@@ -60,7 +60,7 @@ public class AdsControllerOldver : MonoBehaviour {
 			ADGUnitySDK.initInterADG ();
 		}
 		if(bannerKind == 4){
-			GameObject EballBannerObj = Instantiate(Resources.Load<GameObject>("EballBanner")) as GameObject;
+			GameObject EballBannerObj = Instantiate(Resources.Load<GameObject>("EballBanner"));
 			EBallBanner = EballBannerObj.GetComponent<EballBannerViewObject>();
 		}
 		bannerShow();
@@ -253,7 +253,7 @@ public class AdsControllerOldver : MonoBehaviour {
 			if(zenroTroAdsBeing == true){
 				return;
 			}
-			var adsObj = UGUITools.LoadAndAddChild (Main.instance.uiroot, "ZenroTroStartAd");
+			UGUITools.LoadAndAddChild (Main.instance.uiroot, "ZenroTroStartAd");
 			zenroTroAdsBeing = true;
 		}
 	}
