@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 and 14: the video reward, banners and interstitials, the studio's own ad.
+// The video reward, banners and interstitials, the studio's own ad.
 public class AdTests
 {
 

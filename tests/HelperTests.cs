@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 21, 22 and 23: debug tools, scene helpers, helpers and data calls, each in an object made up for it.
+// Debug tools, scene helpers, helpers and data calls, each in an object made up for it.
 public class HelperTests
 {
     static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 15, 18, 19 and 24: purchases, comeback notifications, the cloud backup, tracking.
+// Purchases, comeback notifications, the cloud backup, tracking.
 public class ServiceTests
 {
     const string Shop = "uiroot/PurchaseWindow";
@@ -54,7 +54,7 @@ public class ServiceTests
 
         Game.Returning(d => d.clearCount = 1);
         Game.Do("send uiroot/BottomButtonController OnClickBtn1 2", "wait 1");
-        Assert.False(Game.Find("uiroot/PurchaseWindow(Clone)/" + "RestoreButton"));
+        Assert.False(Game.Find("uiroot/PurchaseWindow(Clone)/RestoreButton"));
         SoomlaStore.PayNextPurchase();
         Game.Do("send uiroot/PurchaseWindow(Clone) OnClickPurchaseButton1", "wait 2");
         Assert.Equal(1, ItemData.DOUBLE_EXP.GetBalance());

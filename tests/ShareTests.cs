@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 11, 16 and 17: comeback and side stories, sharing a screenshot, review requests.
+// Comeback and side stories, sharing a screenshot, review requests.
 public class ShareTests
 {
     const string Window = "uiroot/ComebackWindow(Clone)";

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 6 and 20: boot, Main start, the opening, tapping Game.Nora, the background, life over time, sound.
+// Boot, Main start, the opening, tapping Nora, the background, life over time, sound.
 public class StoryTests
 {
 
@@ -186,8 +186,7 @@ public class StoryTests
         var click = new GameObject("Click").AddComponent<OnClickSound>();
         click.clip = Resources.Load<AudioClip>("se_Page");
         Game.Do("send Click OnClick", "send Click OnClick", "wait 4.5", "send Click OnClick");
-        var log = Game.Output.ToString();
-        Assert.InRange(log.Split("[Audio] play se_cat_weak").Length - 1, 2, 4);
-        Assert.Equal(2, log.Split("[Audio] play se_Page once").Length - 1);
+        Assert.InRange(Game.Count("[Audio] play se_cat_weak"), 2, 4);
+        Assert.Equal(2, Game.Count("[Audio] play se_Page once"));
     }
 }

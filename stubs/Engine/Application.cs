@@ -55,7 +55,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    // The host sets the touch position and the button state for a frame.
+    // Nothing sets these: the host passes touches in as messages, so the position stays (0,0) and no button is down.
     public static class Input
     {
         public static Vector3 mousePosition;

@@ -142,7 +142,7 @@ namespace StandIn
             foreach (var co in coroutines.ToList())
             {
                 if (co.done) continue;
-                if (!Alive(co.owner)) { coroutines.Remove(co); continue; }
+                if (!Running(co.owner)) { coroutines.Remove(co); continue; }
                 if (Ready(co)) Step(co);
             }
             coroutines.RemoveAll(co => co.done);
@@ -182,7 +182,7 @@ namespace StandIn
 
         // --- coroutines ---------------------------------------------------------------------------------------
 
-        static bool Alive(MonoBehaviour mb) { return !mb.destroyed && mb.gameObject.activeInHierarchy; }
+        static bool Running(MonoBehaviour mb) { return !mb.destroyed && mb.gameObject.activeInHierarchy; }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -204,7 +204,7 @@ namespace StandIn
             switch (co.waitingOn)
             {
                 case WWW www: return www.isDone;
-                case Coroutine other: return other.done || !Alive(other.owner);
+                case Coroutine other: return other.done || !Running(other.owner);
                 default: return true;
             }
         }
