@@ -132,13 +132,13 @@ namespace StandIn
             Time.time += Time.deltaTime;
             var behaviours = Behaviours();
             foreach (var mb in behaviours)
-                if (!mb.started && mb.awoken && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
+                if (!mb.started && mb.awoken && mb.enabled && Running(mb))
                 {
                     mb.started = true;
                     if (Call(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
                 }
             foreach (var mb in behaviours)
-                if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "Update");
+                if (mb.started && mb.enabled && Running(mb)) Call(mb, "Update");
             foreach (var co in coroutines.ToList())
             {
                 if (co.done) continue;
